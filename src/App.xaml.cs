@@ -1,0 +1,5 @@
+namespace ReunionLauncher;
+
+public partial class App : System.Windows.Application
+{
+}
