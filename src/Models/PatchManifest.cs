@@ -24,3 +24,12 @@ public sealed class PatchManifest
     [JsonPropertyName("files")]
     public List<PatchFileEntry> Files { get; set; } = new();
 }
+
+public sealed class PatchFileEntry
+{
+    [JsonPropertyName("path")]
+    public string Path { get; set; } = string.Empty;
+
+    [JsonPropertyName("sha256")]
+    public string Sha256 { get; set; } = string.Empty;
+}
