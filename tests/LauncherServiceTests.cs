@@ -30,6 +30,14 @@ public sealed class LauncherServiceTests
     }
 
     [Fact]
+    public async Task GetServerStatusAsyncReadsTheCharKeyAsCharacter()
+    {
+        ServerStatusResponse? status = await Service("", "").GetServerStatusAsync();
+
+        Assert.Equal((true, true), (status?.ServerOnline, status?.Services?.Character));
+    }
+
+    [Fact]
     public async Task UpdateAsyncWithoutPatchListThrows()
     {
         await Assert.ThrowsAsync<PatchManifestUnavailableException>(

@@ -10,6 +10,11 @@ namespace ReunionLauncher.Services;
 
 public sealed class LauncherService(HttpClient http, string clientDirectory)
 {
+    public Task<ServerStatusResponse?> GetServerStatusAsync()
+    {
+        return http.GetFromJsonAsync<ServerStatusResponse>("status.json");
+    }
+
     public async Task<PatchUpdateResult> UpdateAsync(IProgress<PatchProgress> progress)
     {
         PatchManifest manifest;
