@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -16,42 +15,37 @@ public sealed class LauncherServiceTests
         new(new HttpClient(new StubPatchServer()) { BaseAddress = new Uri("http://patch/" + path) }, client);
 
     [Fact]
-    public async Task UpdateAsyncPatchesThenVerifiesTheClient()
+    public async Task PatchesThenVerifiesTheClient()
     {
-        string client = Directory.CreateTempSubdirectory().FullName;
-        Directory.CreateDirectory(Path.Combine(client, "old"));
+        var client = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(client + "/old");
 
-        PatchUpdateResult first = await Service("", client).UpdateAsync(new Progress<PatchProgress>());
-        PatchUpdateResult second = await Service("", client).UpdateAsync(new Progress<PatchProgress>());
+        var first = await Service("", client).UpdateAsync(new Progress<PatchProgress>());
+        var second = await Service("", client).UpdateAsync(new Progress<PatchProgress>());
 
-        Assert.Equal(("1.0.1", 1, 0), (first.ClientVersion, first.UpdatedFiles, first.VerifiedFiles));
-        Assert.False(Directory.Exists(Path.Combine(client, "old")));
-        Assert.Equal((0, 1), (second.UpdatedFiles, second.VerifiedFiles));
+        Assert.Equal(("1.0.1", 1, 0, 0, 1), (first.ClientVersion, first.UpdatedFiles, first.VerifiedFiles, second.UpdatedFiles, second.VerifiedFiles));
+        Assert.False(Directory.Exists(client + "/old"));
     }
 
     [Fact]
-    public async Task GetServerStatusAsyncReadsTheCharKeyAsCharacter()
+    public async Task ReadsTheCharKeyAsCharacter()
     {
-        ServerStatusResponse? status = await Service("", "").GetServerStatusAsync();
+        var status = await Service("", "").GetServerStatusAsync();
 
-        Assert.Equal((true, true), (status?.ServerOnline, status?.Services?.Character));
+        Assert.Equal((true, true), (status.ServerOnline, status.Services.Character));
     }
 
     [Fact]
-    public async Task UpdateAsyncWithoutPatchListThrows()
+    public async Task MissingPatchListThrows()
     {
-        await Assert.ThrowsAsync<PatchManifestUnavailableException>(
-            () => Service("missing/", "").UpdateAsync(new Progress<PatchProgress>()));
+        await Assert.ThrowsAsync<PatchManifestUnavailableException>(() => Service("missing/", "").UpdateAsync(new Progress<PatchProgress>()));
     }
 
     private sealed class StubPatchServer : HttpMessageHandler
     {
-        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            string path = AppContext.BaseDirectory + "../../../../stubs/patch-server" + request.RequestUri!.AbsolutePath;
-            return File.Exists(path)
-                ? new HttpResponseMessage { Content = new ByteArrayContent(await File.ReadAllBytesAsync(path, cancellationToken)) }
-                : new HttpResponseMessage(HttpStatusCode.NotFound);
+            return Task.FromResult(new HttpResponseMessage { Content = new StreamContent(File.OpenRead(AppContext.BaseDirectory + "../../../../stubs/patch-server" + request.RequestUri!.AbsolutePath)) });
         }
     }
 }

@@ -10,54 +10,46 @@ namespace ReunionLauncher.Services;
 
 public sealed class LauncherService(HttpClient http, string clientDirectory)
 {
-    public Task<ServerStatusResponse?> GetServerStatusAsync()
-    {
-        return http.GetFromJsonAsync<ServerStatusResponse>("status.json");
-    }
+    public Task<ServerStatusResponse?> GetServerStatusAsync() => http.GetFromJsonAsync<ServerStatusResponse>("status.json");
 
     public async Task<PatchUpdateResult> UpdateAsync(IProgress<PatchProgress> progress)
     {
         PatchManifest manifest;
         try
         {
-            manifest = await http.GetFromJsonAsync<PatchManifest>("manifest.json")
-                ?? throw new InvalidDataException("Empty patch list.");
+            manifest = (await http.GetFromJsonAsync<PatchManifest>("manifest.json"))!;
         }
         catch (Exception exception)
         {
             throw new PatchManifestUnavailableException("No patch list: " + exception.Message, exception);
         }
 
-        foreach (string directory in manifest.DeleteDirectories)
+        foreach (var directory in manifest.DeleteDirectories)
         {
-            string directoryPath = Path.Combine(clientDirectory, directory);
-            if (Directory.Exists(directoryPath))
+            var path = Path.Combine(clientDirectory, directory);
+            if (Directory.Exists(path))
             {
-                Directory.Delete(directoryPath, true);
+                Directory.Delete(path, true);
             }
         }
 
         int updated = 0;
-        int verified = 0;
-        foreach (PatchFileEntry file in manifest.Files)
+        int done = 0;
+        foreach (var file in manifest.Files)
         {
-            string localPath = Path.Combine(clientDirectory, file.Path);
-            bool current = File.Exists(localPath)
-                && Convert.ToHexStringLower(SHA256.HashData(await File.ReadAllBytesAsync(localPath))) == file.Sha256;
-            if (current)
+            var path = Path.Combine(clientDirectory, file.Path);
+            var current = File.Exists(path)
+                && Convert.ToHexStringLower(SHA256.HashData(await File.ReadAllBytesAsync(path))) == file.Sha256;
+            if (!current)
             {
-                verified++;
-            }
-            else
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(localPath)!);
-                await File.WriteAllBytesAsync(localPath, await http.GetByteArrayAsync(file.Path));
+                Directory.CreateDirectory(Path.GetDirectoryName(path)!);
+                await File.WriteAllBytesAsync(path, await http.GetByteArrayAsync(file.Path));
                 updated++;
             }
 
-            progress.Report(new PatchProgress(current ? "Verified" : "Updated", file.Path, 100.0 * (updated + verified) / manifest.Files.Count));
+            progress.Report(new PatchProgress(current ? "Verified" : "Updated", file.Path, 100.0 * ++done / manifest.Files.Count));
         }
 
-        return new PatchUpdateResult(manifest.ClientVersion, updated, verified);
+        return new PatchUpdateResult(manifest.ClientVersion, updated, done - updated);
     }
 }
